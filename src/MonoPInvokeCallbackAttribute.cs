@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+public class MonoPInvokeCallbackAttribute : System.Attribute
+{
+	private Type type;
+	public MonoPInvokeCallbackAttribute( Type t )
+	{
+		type = t;
+	}
+}
