@@ -1,6 +1,5 @@
 using UnityEngine;
 
-namespace Talmenix.ParentCenter{
     /// <summary>
     /// 单例基类<///summary>
     public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
@@ -27,8 +26,10 @@ namespace Talmenix.ParentCenter{
             }
             return instance;
         }
+        protected virtual void Awake(){
+            instance = this as T;
+        }
         protected virtual void OnDestroy(){
             instance = null;
         }
     }
-}

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Talmenix.ParentCenter.Core;
+using Talmenix.ParentCenter.Data;
 
 namespace Talmenix.ParentCenter.Events
 {

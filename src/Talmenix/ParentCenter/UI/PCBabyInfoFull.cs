@@ -1,4 +1,3 @@
-using Talmenix.ParentCenter.Base.CustomMonoBehaviour;
 using Talmenix.ParentCenter.Core;
 using Talmenix.ParentCenter.Core.Widget;
 using Talmenix.ParentCenter.Data;

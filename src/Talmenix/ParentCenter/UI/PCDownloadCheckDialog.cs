@@ -1,4 +1,3 @@
-using Talmenix.ParentCenter.Base.CustomMonoBehaviour;
 using Talmenix.ParentCenter.Core;
 using Talmenix.ParentCenter.Events;
 using Talmenix.ParentCenter.Data;

@@ -1,5 +1,4 @@
 using Talmenix.Framework.Extension;
-using Talmenix.ParentCenter.Base.CustomMonoBehaviour;
 using Talmenix.ParentCenter.Core;
 using Talmenix.ParentCenter.Events;
 using Talmenix.ParentCenter.Data;

@@ -32,7 +32,7 @@ namespace Talmenix.ParentCenter.Core.Widget {
 
         // 展示一个按钮的弹窗
         // 可设置时间
-        public void Show(string title, string message, UnityAction onOkButtonClick, float time = -1f) {
+        public void Show(string title, string message, UnityAction onOkButtonClick = null, float time = -1f) {
             base.Show(PCModuleBase.ShowOption.AutoActiveAndInit);
             Show(MessageBoxType.Dialog, title, message, time);
             this.onOkButtonClick = onOkButtonClick;

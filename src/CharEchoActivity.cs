@@ -1,0 +1,60 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+//奇奇学说话: 录音结束后用奇奇的声音把录到的(已升调的)话播放出来
+public class CharEchoActivity : MonoBehaviour {
+	public AudioSource echoSource;
+	
+	SoundActivityRecorder recorder;
+	bool wasRecording;
+	bool isEchoing;
+	
+	void Awake() {
+		recorder = GetComponent<SoundActivityRecorder>();
+	}
+	
+	void Update () {
+		if (recorder.IsRecording) {
+			wasRecording = true;
+		}
+		else if (wasRecording) {
+			wasRecording = false;
+			if (!CharInteractManager.Ins.DisableRecording && recorder.CurrentRecordedSampleIndex > 0) {
+				StartCoroutine(Echo());
+			}
+		}
+	}
+	
+	IEnumerator Echo() {
+		int length = Mathf.Min(recorder.CurrentRecordedSampleIndex, recorder.RecordedSamples.Length);
+		float[] samples = new float[length];
+		Array.Copy(recorder.RecordedSamples, samples, length);
+		AudioClip clip = AudioClip.Create("echo", length, 1, recorder.SampleRate, false);
+		clip.SetData(samples, 0);
+		
+		//播放时录音暂停
+		isEchoing = true;
+		recorder.State = RecordState.Echoing;
+		CharInteractManager.Ins.SetEchoStatus(true);
+		echoSource.clip = clip;
+		echoSource.Play();
+		yield return new WaitForSeconds(clip.length);
+		StopEcho();
+	}
+	
+	void StopEcho() {
+		isEchoing = false;
+		echoSource.Stop();
+		CharInteractManager.Ins.SetEchoStatus(false);
+		recorder.State = RecordState.Standby;
+	}
+	
+	void OnDisable() {
+		wasRecording = false;
+		if (isEchoing) {
+			StopAllCoroutines();
+			StopEcho();
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Talmenix.BabyModule
+{
+    /// <summary>
+    /// StreamingAssets/startup/startup.json
+    /// </summary>
+    [Serializable]
+    public class StartupDatas
+    {
+        public StartupData[] Data;
+    }
+}

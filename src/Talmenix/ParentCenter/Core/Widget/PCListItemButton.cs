@@ -1,0 +1,7 @@
+namespace Talmenix.ParentCenter.Core.Widget {
+    /// <summary>
+    /// 子菜单列表的一项
+    /// </summary>
+    public class PCListItemButton : PCRadioColorButton {
+    }
+}

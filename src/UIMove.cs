@@ -1,0 +1,21 @@
+using UnityEngine;
+using DG.Tweening;
+
+//界面移出(true)/移回原位(false)
+public class UIMove : MonoBehaviour
+{
+    public Vector3 moveOffset;
+    public float moveTime = 0.5f;
+    Vector3 startPosi;
+
+    void Awake()
+    {
+        startPosi = transform.localPosition;
+    }
+
+    public void Move(bool isMoveOut)
+    {
+        transform.DOKill();
+        transform.DOLocalMove(isMoveOut ? startPosi + moveOffset : startPosi, moveTime);
+    }
+}
