@@ -47,9 +47,11 @@ namespace Qiqi.Tests
 
         public virtual void Dispose()
         {
+            var errors = Host.Errors.ToArray();
             Host.Reset();
             Host.Out = Console.Out;
             if (Directory.Exists(Host.DataPath)) Directory.Delete(Host.DataPath, true);
+            Assert.Empty(errors);   // a script that threw (Unity only logs it) fails the test
         }
     }
 }

@@ -143,7 +143,7 @@ namespace UnityEngine
             return found;
         }
 
-        static void Fail(Exception ex)
+        internal static void Fail(Exception ex)
         {
             Errors.Add(ex);
             Debug.LogException(ex);
@@ -267,7 +267,9 @@ namespace UnityEngine
                     if (i.owner != null) Call(i.owner, i.method, null);
                 }
                 RunCoroutines(false);
-                Tick?.Invoke(Time.deltaTime);
+                if (Tick != null)
+                    foreach (Action<float> t in Tick.GetInvocationList())
+                        try { t(Time.deltaTime); } catch (Exception ex) { Fail(ex); }
                 foreach (var mb in behaviours)
                     if (mb.m_Started && mb.isActiveAndEnabled && !mb.m_Destroyed) Call(mb, "LateUpdate", null);
                 RunCoroutines(true);

@@ -178,7 +178,7 @@ namespace UnityEngine
             if (go == null) return null;
             foreach (var h in Handlers<T>(go).ToList())
             {
-                try { f(h); } catch (Exception x) { Debug.LogException(x); }
+                try { f(h); } catch (Exception x) { Fail(x); }
             }
             return go;
         }
