@@ -42,6 +42,9 @@ namespace Qiqi.Example
         {
             Host.IsEditor = false;
             Host.Platform = RuntimePlatform.Android;
+            // 设备那边的回答: Android 6.0 (SDK 23), 权限都还没授予
+            AndroidDevice.Answer("android.os.Build$VERSION", "SDK_INT", 23);
+            AndroidDevice.Answer("*", "checkSelfPermission", -1);
         }
 
         public static int Main(string[] args)
