@@ -1,5 +1,5 @@
 // 启动程序: 做 Unity 播放器的那部分事 —— 按场景建出物体和组件, 跑循环, 把标准输入的命令当作输入。
-// dotnet run --project example -- [--android] [--data <dir>] [--pref key=int] [scene]
+// dotnet run --project example -- [--android] [--data <dir>] [--pref key=int] [--offline] [--host name=127.0.0.1:port] [scene]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -58,6 +58,12 @@ namespace Qiqi.Example
                 {
                     var kv = args[++i].Split('=');
                     PlayerPrefs.SetInt(kv[0], int.Parse(kv[1]));
+                }
+                else if (args[i] == "--offline") Application.Reachability = NetworkReachability.NotReachable;
+                else if (args[i] == "--host")
+                {
+                    var kv = args[++i].Split('=');
+                    WWW.HostMap[kv[0]] = kv[1];   // 设备把这个主机名解析到本机 ("127.0.0.1:port")
                 }
                 else scene = args[i];
             }

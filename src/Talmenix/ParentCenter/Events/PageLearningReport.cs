@@ -46,6 +46,7 @@ namespace Talmenix.ParentCenter.Events
                         return;
                     }
                     reportUrl = data["url"].Value;
+                    gameObject.SetActive(true);
                 }catch (Exception)
                 {
                     
