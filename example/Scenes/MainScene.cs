@@ -11,6 +11,7 @@ namespace Qiqi.Example
         {
             var cam = Obj("Main Camera").At(0, 0, -10);
             cam.Add<Camera>();
+            Obj("SoundMaster").Add<SoundMaster>();
             var qiqi = Obj("Qiqi");
             BuildTalk(qiqi);
             BuildTouch(qiqi);
