@@ -28,12 +28,12 @@ namespace UnityEngine
         class State { public string name; public float length; public bool loop; public StateMachineBehaviour[] behaviours; }
         class Transition { public string from, to, trigger; public Func<Animator, bool> when; }
 
-        readonly Dictionary<string, State> states = new Dictionary<string, State>();
-        readonly List<Transition> transitions = new List<Transition>();
+        // the controller asset: a copy made by Instantiate shares it and starts at its default state
+        class Controller : Object { public Dictionary<string, State> states = new Dictionary<string, State>(); public List<Transition> transitions = new List<Transition>(); public string defaultState; }
+        Controller ctrl = new Controller();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly HashSet<string> triggers = new HashSet<string>();
         State current, pending;
-        string defaultState;
         float time, pendingTime;
         bool entered;
 
@@ -53,7 +53,7 @@ namespace UnityEngine
 
         public Animator AddState(string name, float length, bool loop, params StateMachineBehaviour[] behaviours)
         {
-            states[name] = new State { name = name, length = length, loop = loop, behaviours = behaviours };
+            ctrl.states[name] = new State { name = name, length = length, loop = loop, behaviours = behaviours };
             return this;
         }
 
@@ -61,7 +61,7 @@ namespace UnityEngine
         // consumed. With neither, taken when the from-state's length has passed (exit time).
         public Animator AddTransition(string from, string to, string trigger = null, Func<Animator, bool> when = null)
         {
-            transitions.Add(new Transition { from = from, to = to, trigger = trigger, when = when });
+            ctrl.transitions.Add(new Transition { from = from, to = to, trigger = trigger, when = when });
             return this;
         }
 
@@ -69,7 +69,7 @@ namespace UnityEngine
         // unless the state loops, is the default itself, or has an exit-time transition.
         public Animator SetDefault(string state)
         {
-            defaultState = state;
+            ctrl.defaultState = state;
             if (current == null) { current = Find(state); time = 0; entered = false; }
             return this;
         }
@@ -109,7 +109,7 @@ namespace UnityEngine
         {
             if (name.StartsWith("Base Layer.")) name = name.Substring(11);
             State s;
-            if (!states.TryGetValue(name, out s)) states[name] = s = new State { name = name, length = 1f, behaviours = new StateMachineBehaviour[0] };
+            if (!ctrl.states.TryGetValue(name, out s)) ctrl.states[name] = s = new State { name = name, length = 1f, behaviours = new StateMachineBehaviour[0] };
             return s;
         }
 
@@ -121,12 +121,13 @@ namespace UnityEngine
                 pending = null;
                 if (p != current || !float.IsNegativeInfinity(pendingTime)) Go(p, float.IsNegativeInfinity(pendingTime) ? 0 : pendingTime);
             }
+            if (current == null && ctrl.defaultState != null) { current = Find(ctrl.defaultState); time = 0; entered = false; }
             if (current == null) return;
             if (!entered) Enter();
             time += dt;
             foreach (StateMachineBehaviour b in current.behaviours) b.OnStateUpdate(this, GetCurrentAnimatorStateInfo(0), 0);
             bool ended = time >= current.length;
-            Transition t = transitions.Find(x =>
+            Transition t = ctrl.transitions.Find(x =>
                 (x.from == "Any" ? x.to != current.name || x.trigger != null : x.from == current.name)
                 && (x.trigger == null && x.when == null ? ended
                     : (x.trigger == null || triggers.Contains(x.trigger)) && (x.when == null || x.when(this))));
@@ -135,7 +136,7 @@ namespace UnityEngine
                 triggers.Remove(t.trigger);
                 Go(Find(t.to), 0);
             }
-            else if (ended && !current.loop && defaultState != null && current.name != defaultState) Go(Find(defaultState), 0);
+            else if (ended && !current.loop && ctrl.defaultState != null && current.name != ctrl.defaultState) Go(Find(ctrl.defaultState), 0);
         }
 
         void Go(State s, float normalizedTime)
