@@ -10,7 +10,6 @@ public class LearningSystembook : MonoBehaviour
 	public static bool learnSystemBook;
 
 	public ScrollRect scrollRect;
-	public float moveTime = 0.3f;
 
 	void Awake()
 	{
@@ -39,6 +38,6 @@ public class LearningSystembook : MonoBehaviour
 	}
 	Tweener MoveTo(float value)
 	{
-		return DOTween.To((float n) => { scrollRect.verticalNormalizedPosition = 1 - n; }, ScrollBarValue(), value, moveTime);
+		return DOTween.To((float n) => { scrollRect.verticalNormalizedPosition = 1 - n; }, ScrollBarValue(), value, 0.3f);
 	}
 }

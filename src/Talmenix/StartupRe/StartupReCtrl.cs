@@ -16,7 +16,6 @@ namespace Talmenix.StartupRe
         public PlayBtnCtrl PlayBtn;
         public AudioSource Audio;
         public AudioClip ClickClip;
-        public int GameSceneIndex = 1;
 
         private void Awake()
         {
@@ -52,7 +51,7 @@ namespace Talmenix.StartupRe
 
         public void StartPlayGame()
         {
-            SceneManager.LoadScene(GameSceneIndex);
+            SceneManager.LoadScene(1);//游戏主场景
         }
     }
 }
