@@ -119,7 +119,12 @@ namespace Qiqi.Example
                 case "wait": Host.Run(F(a[1]), FrameTime); break;
                 case "scene": SceneManager.LoadScene(a[1]); break;
                 case "pause": Host.Pause(a.Length < 2 || a[1] != "off"); break;
-                default: Console.WriteLine("? commands: click|down|up <obj>, drag <obj> dx [dy], type <obj> text, touch|press|move x y, release, escape, mic <wav>, wait <s>, scene <name>, pause [off], quit"); return true;
+                case "push":   // the physics' part: the object's Rigidbody gets a velocity (where it is, printed first)
+                    Console.WriteLine(a[1] + " at " + Find(a[1]).transform.position);
+                    Find(a[1]).GetComponent<Rigidbody>().velocity = new Vector3(F(a[2]), F(a[3]), 0);
+                    break;
+                case "notify": GNotify.Env.Send(a[1]); break;   // an Env message no script of the first commit sends (feed_crayon_new_color)
+                default: Console.WriteLine("? commands: click|down|up <obj>, drag <obj> dx [dy], type <obj> text, touch|press|move x y, release, escape, mic <wav>, wait <s>, scene <name>, pause [off], push <obj> vx vy, notify <key>, quit"); return true;
             }
             Host.Frame(FrameTime);
             return true;

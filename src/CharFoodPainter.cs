@@ -1,9 +1,10 @@
 using DraveTia.Event;
 using UnityEngine;
 
-//喂食: 按选中的蜡笔给食物上色, 记下当前食物索引(与蜡笔索引一致)
+//喂食: 按选中的蜡笔给食物和吃东西的粒子上色, 记下当前食物索引(与蜡笔索引一致)
 public class CharFoodPainter : MonoBehaviour {
 	public Material foodMaterial;
+	public EatingParticleSetColor eatingParticle;
 	[HideInInspector]
 	public int nowFoodIndex;
 
@@ -16,13 +17,13 @@ public class CharFoodPainter : MonoBehaviour {
 
 	void OnColorChange(Notifier.Args args) {
 		CrayonSelectionData data = args.data as CrayonSelectionData;
+		//3D蜡笔只发送颜色
+		Color color = data != null ? data.color : (Color)args.data;
 		if (data != null) {
 			nowFoodIndex = data.index;
-			foodMaterial.color = data.color;
 		}
-		else {
-			//3D蜡笔只发送颜色
-			foodMaterial.color = (Color)args.data;
-		}
+		foodMaterial.color = color;
+		eatingParticle.SetColor(color);
+		eatingParticle.SetColor1(color);
 	}
 }
