@@ -38,7 +38,7 @@ namespace Qiqi.Example
                 .AddState("belly angry", 1f, true, busy[0], Set("touch_count", "0", CharInteractSetterMode.Replace),
                     new CharPlayAnimDelay { stateFullName = "Base Layer.idle", delay = 1f })
                 .AddState("tickle", 1f, true, Set("tickling", "1", CharInteractSetterMode.Replace))
-                .AddState("eat", 1f, busy[0]).AddState("taste", 1f, new EnterTalk())
+                .AddState("eat", 1f, busy[0]).AddState("taste", 1f, new EnterTalk(), Event(null, null, "PlayTasty"))
                 .AddState("yawn", 2f).AddState("talk to me", 1f, true)
                 .AddTransition("Any", "touch head", "touch_head").AddTransition("Any", "touch belly", "touch_belly")
                 .AddTransition("Any", "belly angry", "belly_angry").AddTransition("Any", "tickle", "tickle")
