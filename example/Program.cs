@@ -124,7 +124,8 @@ namespace Qiqi.Example
                     Find(a[1]).GetComponent<Rigidbody>().velocity = new Vector3(F(a[2]), F(a[3]), 0);
                     break;
                 case "notify": GNotify.Env.Send(a[1]); break;   // an Env message no script of the first commit sends (feed_crayon_new_color)
-                default: Console.WriteLine("? commands: click|down|up <obj>, drag <obj> dx [dy], type <obj> text, touch|press|move x y, release, escape, mic <wav>, wait <s>, scene <name>, pause [off], push <obj> vx vy, notify <key>, quit"); return true;
+                case "send": Host.SendMessage(Find(a[1]), a[2], a.Length > 3 ? a[3] : ""); break;   // the device's UnitySendMessage
+                default: Console.WriteLine("? commands: click|down|up <obj>, drag <obj> dx [dy], type <obj> text, touch|press|move x y, release, escape, mic <wav>, wait <s>, scene <name>, pause [off], push <obj> vx vy, notify <key>, send <obj> <method> [arg], quit"); return true;
             }
             Host.Frame(FrameTime);
             return true;
