@@ -12,7 +12,6 @@ namespace UnityEngine
         public float length { get; internal set; }
         public float normalizedTime { get; internal set; }
         public int fullPathHash { get { return Animator.StringToHash("Base Layer." + name); } }
-        public int shortNameHash { get { return Animator.StringToHash(name); } }
         public bool IsName(string name) { return name == this.name || name == "Base Layer." + this.name; }
     }
 

@@ -159,7 +159,6 @@ namespace UnityEngine
         }
 
         public static int GetPosition(string deviceName) { return recording ? (int)(written % clip.samples) : 0; }
-        public static bool IsRecording(string deviceName) { return recording; }
         public static void End(string deviceName) { recording = false; }
 
         static void Advance(float dt)

@@ -19,7 +19,6 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
         internal static void Advance(float dt)
         {
@@ -86,17 +85,16 @@ namespace UnityEngine
     public static partial class Debug
     {
         public static void Log(object message) { Host.Out.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Host.Out.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Host.Out.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Host.Out.WriteLine("Exception: " + exception); }
     }
 
     public enum KeyCode { Escape = 27 }
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum RuntimePlatform { OSXEditor = 0, IPhonePlayer = 8, Android = 11, LinuxEditor = 16 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum SystemLanguage { Arabic = 1, Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Russian = 30, Spanish = 34, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum SystemLanguage { Arabic = 1, Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41 }
+    public enum TextAnchor { UpperLeft, UpperCenter }
 
     public static partial class Application
     {
@@ -104,17 +102,13 @@ namespace UnityEngine
         public static SystemLanguage Language = SystemLanguage.ChineseSimplified;
         public static bool isEditor { get { return Host.IsEditor; } }
         public static RuntimePlatform platform { get { return Host.Platform; } }
-        public static bool isMobilePlatform { get { return Host.Platform == RuntimePlatform.Android || Host.Platform == RuntimePlatform.IPhonePlayer; } }
         public static string persistentDataPath { get { Directory.CreateDirectory(Host.DataPath); return Host.DataPath; } }
         public static string streamingAssetsPath { get { return Path.Combine(Host.Root, "StreamingAssets"); } }
-        public static string dataPath { get { return Host.Root; } }
         public static string productName { get; set; } = "Qiqi";
         public static string identifier { get; set; } = "com.lormevo.qiqi";
-        public static string version { get; set; } = "1.0.0";
         public static NetworkReachability internetReachability { get { return Reachability; } }
         public static SystemLanguage systemLanguage { get { return Language; } }
         public static void OpenURL(string url) { Host.Report("open url: " + url); }
-        public static void Quit() { Host.Report("quit"); Host.QuitRequested = true; }
     }
 
     public static partial class Screen
@@ -126,7 +120,6 @@ namespace UnityEngine
     public static partial class SystemInfo
     {
         public static string deviceUniqueIdentifier { get { return "editor-" + Environment.MachineName.GetHashCode().ToString("x8"); } }
-        public static string deviceModel { get { return "Qiqi stand-in"; } }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
@@ -223,7 +216,6 @@ namespace UnityEngine
     public static partial class JsonUtility
     {
         public static T FromJson<T>(string json) { return (T)Serialized.Read(JsonNode.Parse(json), typeof(T), null); }
-        public static void FromJsonOverwrite(string json, object target) { Serialized.Fill(target, JsonNode.Parse(json) as JsonObject, null); }
     }
 
     /// <summary>Reads the stand-in's serialized forms: JsonUtility by fields, .asset files and .prefab trees.</summary>
@@ -351,7 +343,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded { get { return name != null; } }
         public GameObject[] GetRootGameObjects()
         {
             return Host.AllObjects.Where(g => g.transform.parent == null && !g.m_KeepOnLoad).ToArray();
@@ -370,7 +361,6 @@ namespace UnityEngine.SceneManagement
             var entry = new KeyValuePair<string, Action>(name, build);
             if (i >= 0) s_Scenes[i] = entry; else s_Scenes.Add(entry);
         }
-        public static int sceneCountInBuildSettings { get { return s_Scenes.Count; } }
         public static Scene GetActiveScene() { return s_Active; }
         public static void LoadScene(string sceneName) { LoadScene(s_Scenes.FindIndex(s => s.Key == sceneName)); }
         public static void LoadScene(int sceneBuildIndex)
@@ -395,11 +385,7 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Profiling
 {
-    public static class Profiler
-    {
-        public static void BeginSample(string name) { }
-        public static void EndSample() { }
-    }
+    // (src/ only imports the namespace)
 }
 
 namespace AOT

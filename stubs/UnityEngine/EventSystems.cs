@@ -67,7 +67,7 @@ namespace UnityEngine.EventSystems
 
     public partial class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
+        public enum InputButton { Left }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
         public Vector2 position, pressPosition, delta;

@@ -12,7 +12,6 @@ namespace UnityEngine
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.isActiveAndEnabled);
 
         public Ray ScreenPointToRay(Vector3 pos) => new Ray(new Vector3(pos.x, pos.y, transform.position.z), Vector3.forward);
-        public Vector3 ScreenToWorldPoint(Vector3 pos) => new Vector3(pos.x, pos.y, transform.position.z + pos.z);
         public Vector3 WorldToScreenPoint(Vector3 pos) => new Vector3(pos.x, pos.y, pos.z - transform.position.z);
         public Vector3 ScreenToViewportPoint(Vector3 pos) => new Vector3(pos.x / Screen.width, pos.y / Screen.height, pos.z);
     }
@@ -35,8 +34,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         public int value { get; set; }
-        public static implicit operator int(LayerMask mask) => mask.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
     }
 
     public partial class Collider : Component
@@ -58,14 +55,6 @@ namespace UnityEngine
         public override Vector3 Size => size;
     }
 
-    public partial class SphereCollider : Collider
-    {
-        public float radius = 0.5f;
-        public override Vector3 Size => Vector3.one * (radius * 2);
-    }
-
-    public partial class MeshCollider : Collider { }
-
     public partial class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
@@ -84,7 +73,6 @@ namespace UnityEngine
     {
         public Collision(GameObject other) { gameObject = other; }
         public GameObject gameObject { get; }
-        public Transform transform => gameObject.transform;
     }
 
     public static partial class Physics

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public partial class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public Material[] m_Materials = new Material[0];
 
         public Material[] sharedMaterials { get => (Material[])m_Materials.Clone(); set => m_Materials = value ?? new Material[0]; }
@@ -39,10 +38,7 @@ namespace UnityEngine
 
     public partial class Mesh : Object { }
 
-    public partial class Shader : Object
-    {
-        public static Shader Find(string name) => new Shader { name = name };
-    }
+    public partial class Shader : Object { }
 
     public partial class Material : Object
     {
@@ -51,14 +47,12 @@ namespace UnityEngine
         internal Renderer owner;
 
         public Material() { }
-        public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { shader = source.shader; name = source.name; props = new Dictionary<string, object>(source.props); }
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
         T Get<T>(string name, T none) => props.TryGetValue(name, out var v) ? (T)v : none;
-        public bool HasProperty(string name) => props.ContainsKey(name);
         public float GetFloat(string name) => Get(name, 0f);
         public void SetFloat(string name, float value) => props[name] = value;
         public Color GetColor(string name) => Get(name, Color.white);
@@ -68,8 +62,6 @@ namespace UnityEngine
     }
 
     public partial class Texture : Object { }
-
-    public partial class Texture2D : Texture { }
 
     public partial class Sprite : Object { }
 
@@ -83,6 +75,5 @@ namespace UnityEngine
             Host.Report("particle played: " + name);
         }
         public void Stop() => isPlaying = false;
-        public void Clear() { }
     }
 }

@@ -162,7 +162,7 @@ namespace UnityEngine.UI
     public partial class GridLayoutGroup : LayoutGroup
     {
         public enum Axis { Horizontal, Vertical }
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
+        public enum Constraint { Flexible, FixedColumnCount }
 
         public Axis startAxis;
         public Constraint constraint;

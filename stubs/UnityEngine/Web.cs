@@ -83,7 +83,6 @@ namespace UnityEngine
         public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest(LoadFromFile(path));
         public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) => new AssetBundleCreateRequest(LoadFromMemory(binary));
 
-        public string[] GetAllAssetNames() => entries.Keys.ToArray();
         public bool Contains(string name) => entries.ContainsKey(name.ToLowerInvariant());
     }
 
