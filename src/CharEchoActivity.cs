@@ -8,7 +8,6 @@ public class CharEchoActivity : MonoBehaviour {
 	
 	SoundActivityRecorder recorder;
 	bool wasRecording;
-	bool isEchoing;
 	
 	void Awake() {
 		recorder = GetComponent<SoundActivityRecorder>();
@@ -34,27 +33,17 @@ public class CharEchoActivity : MonoBehaviour {
 		clip.SetData(samples, 0);
 		
 		//播放时录音暂停
-		isEchoing = true;
 		recorder.State = RecordState.Echoing;
 		CharInteractManager.Ins.SetEchoStatus(true);
 		echoSource.clip = clip;
 		echoSource.Play();
 		yield return new WaitForSeconds(clip.length);
-		StopEcho();
-	}
-	
-	void StopEcho() {
-		isEchoing = false;
-		echoSource.Stop();
 		CharInteractManager.Ins.SetEchoStatus(false);
 		recorder.State = RecordState.Standby;
 	}
 	
+	//录音中被禁用(打断)时不播放
 	void OnDisable() {
 		wasRecording = false;
-		if (isEchoing) {
-			StopAllCoroutines();
-			StopEcho();
-		}
 	}
 }

@@ -10,12 +10,9 @@ public class PlaySoundScript : MonoBehaviour
         aud = GetComponent<AudioSource>();
     }
 
+    //Play 本身从头播放(InstanceRestart)
     public void PlaySelf(AudioPlayMode mode, float volume)
     {
-        if (mode == AudioPlayMode.InstanceRestart)
-        {
-            aud.Stop();
-        }
         aud.volume = volume;
         aud.Play();
     }

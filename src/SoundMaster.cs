@@ -12,7 +12,8 @@ public class SoundMaster : MonoBehaviour
     {
         get { return ins; }
     }
-    [Tooltip("角色语音的声源, 不设置时自动添加")]
+    //角色语音的声源
+    [HideInInspector]
     public AudioSource objectAudio;
     //已加载的音频
     private Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
@@ -20,10 +21,7 @@ public class SoundMaster : MonoBehaviour
     void Awake()
     {
         ins = this;
-        if (objectAudio == null)
-        {
-            objectAudio = gameObject.AddComponent<AudioSource>();
-        }
+        objectAudio = gameObject.AddComponent<AudioSource>();
     }
     /// <summary>
     /// 播放场景音效(可同时播放多个), loop 大于 0 时循环播放, 0 和 -1 播放一次

@@ -13,8 +13,6 @@ public class Sprinkler : MonoBehaviour
 
     public Transform target;
     public ParticleSystem water;
-    public float moveTime = 1f;
-    public float waterTime = 3f;
     Vector3 startPosi;
 
     void Awake()
@@ -29,12 +27,12 @@ public class Sprinkler : MonoBehaviour
         CancelInvoke("MoveBack");
         if (isMoveIn)
         {
-            transform.DOMove(target.position, moveTime).OnComplete(StartWater);
+            transform.DOMove(target.position, 1f).OnComplete(StartWater);
         }
         else
         {
             water.Stop();
-            transform.DOMove(startPosi, moveTime).OnComplete(() =>
+            transform.DOMove(startPosi, 1f).OnComplete(() =>
             {
                 if (OnComplete != null)
                     OnComplete();
@@ -47,7 +45,7 @@ public class Sprinkler : MonoBehaviour
         water.Play();
         if (Watering != null)
             Watering();
-        Invoke("MoveBack", waterTime);
+        Invoke("MoveBack", 3f);
     }
 
     void MoveBack()

@@ -3,11 +3,8 @@ using DG.Tweening;
 
 //界面提示效果: 奇奇空闲互动时晃动一下
 public class UIEffectContrl : MonoBehaviour {
-	public float shakeTime = 1f;
-	public float shakeAngle = 20f;
-
 	public void Shake() {
 		transform.DOKill(true);
-		transform.DOShakeRotation(shakeTime, new Vector3(0, 0, shakeAngle));
+		transform.DOShakeRotation(1, new Vector3(0, 0, 20));
 	}
 }

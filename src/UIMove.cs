@@ -5,7 +5,6 @@ using DG.Tweening;
 public class UIMove : MonoBehaviour
 {
     public Vector3 moveOffset;
-    public float moveTime = 0.5f;
     Vector3 startPosi;
 
     void Awake()
@@ -16,6 +15,6 @@ public class UIMove : MonoBehaviour
     public void Move(bool isMoveOut)
     {
         transform.DOKill();
-        transform.DOLocalMove(isMoveOut ? startPosi + moveOffset : startPosi, moveTime);
+        transform.DOLocalMove(isMoveOut ? startPosi + moveOffset : startPosi, 0.5f);
     }
 }

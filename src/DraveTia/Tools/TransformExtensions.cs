@@ -28,10 +28,7 @@ namespace DraveTia.Tools
                 bones[i] = FindByName(root, from.bones[i].name);
             }
             to.bones = bones;
-            if (from.rootBone != null)
-            {
-                to.rootBone = FindByName(root, from.rootBone.name);
-            }
+            to.rootBone = FindByName(root, from.rootBone.name);
         }
 
         static Transform FindByName(Transform parent, string name)

@@ -30,10 +30,6 @@ namespace Talmenix.ParentCenter
         /// </summary>
         public GameObject Mask;
         /// <summary>
-        /// 休息间隔设置的页面按钮名
-        /// </summary>
-        public string RestSettingPage = "PCRestSetting";
-        /// <summary>
         /// 当前显示的页面
         /// </summary>
         public PCModulePanel CurrentSelectPage { get; set; }
@@ -74,7 +70,7 @@ namespace Talmenix.ParentCenter
         /// </summary>
         public void OpenRestSetting()
         {
-            OpenPage(RestSettingPage);
+            OpenPage("PCRestSetting");
         }
 
         /// <summary>
