@@ -71,7 +71,7 @@ namespace Qiqi.Example
             if (scene == null) SceneManager.LoadScene(0); else SceneManager.LoadScene(scene);
             Host.Frame(FrameTime);
             string line;
-            while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+            while ((line = Console.ReadLine()) != null)
             {
                 try
                 {

@@ -13,13 +13,6 @@ namespace Qiqi.Tests
         static float Y(string path) { return Go(path).transform.localPosition.y; }
         static CharFoodPainter Painter { get { return Object.FindObjectOfType<CharFoodPainter>(); } }
 
-        string Run(params string[] commands)
-        {
-            int from = Screen.Length;
-            Do(commands);
-            return Screen.Substring(from);
-        }
-
         [Fact]
         public void PickedCrayonRisesAndPaintsTheFoodAndTheCrumbs()
         {

@@ -20,7 +20,6 @@ namespace Qiqi.Tests
             Host.IsEditor = true;
             Host.Platform = RuntimePlatform.LinuxEditor;
             Host.TouchCount = -1;
-            Host.QuitRequested = false;
             Application.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Application.Language = SystemLanguage.ChineseSimplified;
             Host.DataPath = Path.Combine(Path.GetTempPath(), "qiqi-test-" + Guid.NewGuid().ToString("N"));
@@ -44,6 +43,14 @@ namespace Qiqi.Tests
         }
 
         protected string Screen { get { return Output.ToString(); } }
+
+        /// <summary>Runs input commands; returns what they printed.</summary>
+        protected string Run(params string[] commands)
+        {
+            int from = Screen.Length;
+            Do(commands);
+            return Screen.Substring(from);
+        }
 
         public virtual void Dispose()
         {

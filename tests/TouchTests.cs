@@ -10,14 +10,6 @@ namespace Qiqi.Tests
         Animator Anim { get { return GameObject.Find("Qiqi").GetComponent<Animator>(); } }
         string Param(string name) { return CharInteractManager.Ins.parameters.First(p => p.name == name).value; }
 
-        // runs the commands; what they printed
-        string Run(params string[] commands)
-        {
-            int n = Screen.Length;
-            Do(commands);
-            return Screen.Substring(n);
-        }
-
         [Fact]
         public void TapsOnHeadAndBellyFireTheirOwnReactions()
         {

@@ -75,7 +75,6 @@ namespace UnityEngine
     public static partial class Host
     {
         public static int TouchCount = -1;
-        public static bool QuitRequested;
         /// <summary>Moves the mouse (screen point) and holds or releases its left button; edges show in the next frame.</summary>
         public static void SetMouse(Vector3 pos, bool held) { Input.Set(pos, held); }
         /// <summary>A key pressed: GetKeyDown answers true in the next frame (Android's back button is Escape).</summary>

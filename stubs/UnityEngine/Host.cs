@@ -366,7 +366,7 @@ namespace UnityEngine
             foreach (var child in src.transform.m_Children)
             {
                 var cg = CloneTree(child.gameObject, map);
-                cg.transform.m_Parent_Set(g.transform);
+                cg.transform.SetParent(g.transform, false);
             }
             return g;
         }
@@ -415,7 +415,6 @@ namespace UnityEngine
 
     public partial class Transform
     {
-        internal void m_Parent_Set(Transform p) { SetParent(p, false); }
         internal void CopyLocal(Transform t)
         {
             localPosition = t.localPosition; localRotation = t.localRotation; localScale = t.localScale;
