@@ -119,32 +119,25 @@ namespace Qiqi.Example
             var ui = Obj("换装界面", (Transform)null, true);
             var pane = Obj("换装面板", ui, true);
             pane.Add<CanvasGroup>();
-            pane.Add<PaneControl>();
+            var outfits = new[] { ("圣诞帽", xmas), ("兔子帽", rabbit), ("翅膀", fly), ("生日帽", cream), ("青蛙帽", frog) };
             var delete = Obj("删除", ui, true).Inactive();
+            var paneControl = pane.Add<PaneControl>(p =>
+            {
+                p.deleteButton = delete;
+                p.dresses = outfits.Select(o => o.Item1).ToArray();
+                p.dressBackgrounds = outfits.Select(o => o.Item2).ToArray();
+            });
             delete.Add<Image>();
             delete.Add<Animator>();
             var menu = ui.Add<MainUiManager>(m => m.deleteButton = delete);
             delete.Add<Button>().onClick.AddListener(menu.DeleteDress);
             ui.Add<MainCanvasControl>(c => c.paneControl = pane);
-            foreach (var (key, bg) in new[] { ("圣诞帽", xmas), ("兔子帽", rabbit), ("翅膀", fly), ("生日帽", cream), ("青蛙帽", frog) })
+            foreach (var (key, _) in outfits)
             {
                 var b = Obj(key, pane, true);
                 b.Add<Image>();
-                b.Add<Button>().onClick.AddListener(() => Choose(key, bg, bgs.transform, delete));
+                b.Add<Button>().onClick.AddListener(() => paneControl.ChangeDress(key));   // 按钮的 OnClick: ChangeDress, 参数是衣服名
             }
-        }
-
-        // 面板的脚本不在代码里; 它该做的: 发 "换装" (衣服名), 面板滑动时挡住交互, 显示删除按钮,
-        // 换上衣服的背景 (放到第一个), 然后发 "切换背景结束"
-        static void Choose(string key, GameObject bg, Transform bgs, GameObject delete)
-        {
-            GNotify.Player.Send("换装", key);
-            GNotify.Player.Send("禁止交互", "0.5");
-            delete.SetActive(true);
-            bgs.GetChild(0).gameObject.SetActive(false);
-            bg.transform.SetAsFirstSibling();
-            bg.SetActive(true);
-            GNotify.Player.Send("切换背景结束");
         }
 
         static DressView.KeyValue Dress(string key, GameObject model, Texture skin = null)
