@@ -119,13 +119,10 @@ namespace Qiqi.Example
                 case "wait": Host.Run(F(a[1]), FrameTime); break;
                 case "scene": SceneManager.LoadScene(a[1]); break;
                 case "pause": Host.Pause(a.Length < 2 || a[1] != "off"); break;
-                case "push":   // the physics' part: the object's Rigidbody gets a velocity (where it is, printed first)
-                    Console.WriteLine(a[1] + " at " + Find(a[1]).transform.position);
-                    Find(a[1]).GetComponent<Rigidbody>().velocity = new Vector3(F(a[2]), F(a[3]), 0);
-                    break;
+                case "where": Console.WriteLine(a[1] + " at " + Find(a[1]).transform.position); break;
                 case "notify": GNotify.Env.Send(a[1]); break;   // an Env message no script of the first commit sends (feed_crayon_new_color)
                 case "send": Host.SendMessage(Find(a[1]), a[2], a.Length > 3 ? a[3] : ""); break;   // the device's UnitySendMessage
-                default: Console.WriteLine("? commands: click|down|up <obj>, drag <obj> dx [dy], type <obj> text, touch|press|move x y, release, escape, mic <wav>, wait <s>, scene <name>, pause [off], push <obj> vx vy, notify <key>, send <obj> <method> [arg], quit"); return true;
+                default: Console.WriteLine("? commands: click|down|up <obj>, drag <obj> dx [dy], type <obj> text, touch|press|move x y, release, escape, mic <wav>, wait <s>, scene <name>, pause [off], where <obj>, notify <key>, send <obj> <method> [arg], quit"); return true;
             }
             Host.Frame(FrameTime);
             return true;

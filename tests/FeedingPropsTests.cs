@@ -129,36 +129,40 @@ namespace Qiqi.Tests
         }
 
         [Fact]
-        public void PushedBoatSlowsDownThenSwimsBack()
+        public void DraggedBoatIsLetGoAtTheEdgeThenSwimsBack()
         {
             Load("Main");
             var boat = Go("boat").transform;
-            Do("push boat -300 0", "wait 2");
+            var swim = boat.GetComponent<PropSwimBack>();
+            Do("press 250 450", "move 150 450");
+            Assert.False(swim.enabled);
+            Assert.InRange(boat.position.x, 200, 240);   // pulled toward the pointer on the water
+            var hit = Run("move 40 450", "wait 0.5");
+            Assert.Contains("collision: boat at", hit);
+            Assert.True(swim.enabled);   // the edge lets it go while the pointer is still down
+            Assert.Contains("particle played: wave", hit);
+            Do("wait 1.5");
             float slowed = boat.position.x;
-            Assert.InRange(slowed, 140, 200);
-            Assert.InRange(boat.GetComponent<Rigidbody>().velocity.magnitude, 0, 1);
-            Do("wait 2");
+            Do("release", "wait 2");
             Assert.Equal(slowed, boat.position.x, 0);   // stays until delaySwimBackTime (5 s)
-            Do("wait 3");
+            Do("wait 8");
             Assert.InRange(boat.position.x, 249.5f, 250.5f);
             Assert.False(boat.Find("wave").GetComponent<ParticleSystem>().isPlaying);
         }
 
         [Fact]
-        public void EdgesRaiseTheEdgeHitButOtherPropsDoNot()
+        public void AnotherPropDoesNotLetTheHeldBoatGoButReleaseDoes()
         {
             Load("Main");
             var boat = Go("boat");
-            var hits = new List<GameObject>();
-            boat.GetComponent<PropDragCollision>().OnCollideWithEdge += hits.Add;
-            Physics.Collide(boat, new GameObject("duck") { tag = "Prop" });
-            Assert.Empty(hits);
             var swim = boat.GetComponent<PropSwimBack>();
-            swim.enabled = false;   // as a drag would; this commit has no drag, so no prop is the dragged one
-            Assert.Contains("particle played: wave", Run("wait 0.6"));   // waves while it is not swimming back
-            Physics.Collide(boat, Go("pond/edge"));
-            Assert.Equal(new[] { boat }, hits);
-            Assert.False(swim.enabled);   // only the dragged prop is handed to its PropSwimBack
+            Do("press 250 450");
+            Physics.Collide(boat, new GameObject("duck") { tag = "Prop" });
+            Assert.False(swim.enabled);
+            Do("release");
+            Assert.True(swim.enabled);
+            Do("press 600 450", "wait 0.1");   // off the boat: nothing is taken
+            Assert.True(swim.enabled);
         }
 
         [Fact]

@@ -1,6 +1,6 @@
 // 主场景之喂食和道具: 蜡笔 (画面下方的 CrayonManager2D, 盒子里的 3D CrayonManager) 选颜色, 琪琪手里的食物和吃东西的粒子
 // 跟着上色 (CharFoodPainter, EatingParticleSetColor), 尝味道时说出口味 (FoodSoundType); 水花 (按住时停止录音)、花瓶、
-// 被推开后游回原处的小船 (PropSwimBack, PropDragManager)、飘着的云, 鼠标移动时的射线检测 (RaycastManager)。
+// 拖动后游回原处的小船 (PropDragManager, PropSwimBack)、飘着的云, 鼠标移动时的射线检测 (RaycastManager)。
 using UnityEngine;
 using UnityEngine.UI;
 using static Qiqi.Example.SceneKit;
@@ -9,6 +9,8 @@ namespace Qiqi.Example
 {
     public static partial class MainScene
     {
+        const int PropLayer = 8;
+
         static partial void BuildProps(GameObject qiqi)
         {
             var crumbs = Obj("eating_particle", qiqi);
@@ -58,17 +60,19 @@ namespace Qiqi.Example
             vase.Add<Animator>().AddState("still", 1f, true).AddState("tap", 1f).SetDefault("still");
             vase.Add<PropVase>();
 
-            // 水里的小船: 推开后慢下来, delaySwimBackTime 后游回原处; 岸边 (另一个 tag) 是池子的边
+            // 水里的小船 (Prop 层): 按住拖动, 碰到池子的边 (另一个 tag) 或松手就放开, 慢下来, delaySwimBackTime 后游回原处
             var pond = Obj("pond");
+            pond.Add<BoxCollider>(c => { c.center = new Vector3(200, 450); c.size = new Vector3(360, 300, 1); c.isTrigger = true; });   // 水面
             var boat = Obj("boat", pond).At(250, 450);
             boat.tag = "Prop";
+            boat.layer = PropLayer;
             boat.Add<BoxCollider>(c => c.size = new Vector3(100, 60, 1));
             boat.Add<Rigidbody>();
             boat.Add<PropDragCollision>();
             var wave = Obj("wave", boat).Add<ParticleSystem>();
             boat.Add<PropSwimBack>(s => { s.moveSpd = 40f; s.waveParticle = wave; });
             Obj("edge", pond).At(20, 450).Add<BoxCollider>(c => c.size = new Vector3(20, 300, 1));
-            pond.Add<PropDragManager>(m => { m.raycastCamera = Camera.main; m.props = new[] { boat }; m.dragSpd = 10f; });
+            pond.Add<PropDragManager>(m => { m.raycastCamera = Camera.main; m.props = new[] { boat }; m.dragSpd = 10f; m.propLayerMask = new LayerMask { value = 1 << PropLayer }; });
 
             Obj("cloud").At(250, 650).Add<PropFloatingCloud>(c => { c.amplitude = 10f; c.xMovingRange = 20f; });
             Obj("RaycastManager").Add<RaycastManager>(r => r.cam = Camera.main);

@@ -1,7 +1,9 @@
 // Stand-in for Unity's Camera and 3D physics (plain; renders nothing, simulates no forces): the camera maps
 // screen (x,y) straight onto world (x,y); Physics.Raycast hits the nearest collider box under the ray's x,y;
-// a Rigidbody moves by its velocity each Host.Tick; the host raises a collision with Physics.Collide(a, b).
+// a Rigidbody moves by its velocity each Host.Tick, and when its collider comes to overlap another (boxes in x,y;
+// no triggers) both get OnCollisionEnter once per contact, with a report line; no other physics.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -34,6 +36,7 @@ namespace UnityEngine
     public struct LayerMask
     {
         public int value { get; set; }
+        public static implicit operator int(LayerMask mask) => mask.value;
     }
 
     public partial class Collider : Component
@@ -41,11 +44,29 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public virtual Vector3 Size => Vector3.one;   // unscaled box (x,y used)
         public Vector3 center;
+        public bool isTrigger;
 
         internal bool Under(Vector3 p)
         {
-            var s = Size; var l = transform.lossyScale; var c = transform.position + center;
-            return Math.Abs(p.x - c.x) <= Math.Abs(s.x * l.x) / 2 && Math.Abs(p.y - c.y) <= Math.Abs(s.y * l.y) / 2;
+            var c = transform.position + center;
+            return Math.Abs(p.x - c.x) <= Half.x && Math.Abs(p.y - c.y) <= Half.y;
+        }
+
+        internal Vector3 Half { get { var s = Size; var l = transform.lossyScale; return new Vector3(Math.Abs(s.x * l.x) / 2, Math.Abs(s.y * l.y) / 2, 0); } }
+
+        internal bool Overlaps(Collider o)
+        {
+            var d = transform.position + center - o.transform.position - o.center;
+            return Math.Abs(d.x) <= Half.x + o.Half.x && Math.Abs(d.y) <= Half.y + o.Half.y;
+        }
+
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = default;
+            float d = transform.position.z - ray.origin.z;
+            if (!enabled || !gameObject.activeInHierarchy || !Under(ray.origin) || d < 0 || d > maxDistance) return false;
+            hitInfo = new RaycastHit { collider = this, distance = d, point = ray.origin + Vector3.forward * d };
+            return true;
         }
     }
 
@@ -60,12 +81,26 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public bool isKinematic;
 
+        readonly HashSet<Collider> contacts = new HashSet<Collider>();
+
         public Rigidbody() { Host.Tick += Step; }
 
         void Step(float dt)
         {
             if (this == null) { Host.Tick -= Step; return; }
-            if (!isKinematic && gameObject.activeInHierarchy) transform.position += velocity * dt;
+            if (isKinematic || !gameObject.activeInHierarchy || velocity == Vector3.zero) return;
+            transform.position += velocity * dt;
+            var own = GetComponent<Collider>();
+            if (own == null || !own.enabled || own.isTrigger) return;
+            foreach (var c in Object.FindObjectsOfType<Collider>())
+            {
+                if (c == own || !c.enabled || c.isTrigger || !c.gameObject.activeInHierarchy || !own.Overlaps(c)) contacts.Remove(c);
+                else if (contacts.Add(c))
+                {
+                    Host.Report("collision: " + name + " at " + transform.position + " with " + c.name);
+                    Physics.Collide(gameObject, c.gameObject);
+                }
+            }
         }
     }
 
@@ -77,19 +112,20 @@ namespace UnityEngine
 
     public static partial class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, Mathf.Infinity, ~0);
+
+        // the nearest collider on a layer of the mask
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = default;
-            var hit = Object.FindObjectsOfType<Collider>()
-                .Where(c => c.enabled && c.gameObject.activeInHierarchy && c.Under(ray.origin))
-                .Select(c => (c, d: c.transform.position.z - ray.origin.z)).Where(h => h.d >= 0)
-                .OrderBy(h => h.d).FirstOrDefault();
-            if (hit.c == null) return false;
-            hitInfo = new RaycastHit { collider = hit.c, distance = hit.d, point = ray.origin + Vector3.forward * hit.d };
-            return true;
+            bool found = false;
+            foreach (var c in Object.FindObjectsOfType<Collider>())
+                if ((1 << c.gameObject.layer & layerMask) != 0 && c.Raycast(ray, out var h, maxDistance) && (!found || h.distance < hitInfo.distance))
+                { hitInfo = h; found = true; }
+            return found;
         }
 
-        // for the host: a and b collide; the scripts of each get OnCollisionEnter(Collision) naming the other
+        // a and b collide; the scripts of each get OnCollisionEnter(Collision) naming the other
         public static void Collide(GameObject a, GameObject b)
         {
             Host.SendMessage(a, "OnCollisionEnter", new Collision(b));
