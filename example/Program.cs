@@ -91,6 +91,17 @@ namespace Qiqi.Example
             return go;
         }
 
+        /// <summary>What the player would show: each active, enabled Text in hierarchy order, its path, then its text.</summary>
+        static void PrintTexts(IEnumerable<Transform> level)
+        {
+            foreach (var t in level.Where(t => t.gameObject.activeInHierarchy))
+            {
+                var text = t.GetComponent<UnityEngine.UI.Text>();
+                if (text != null && text.isActiveAndEnabled) Console.WriteLine(Host.PathOf(t) + " " + text.text.Replace("\n", "\\n"));
+                PrintTexts(Enumerable.Range(0, t.childCount).Select(t.GetChild));
+            }
+        }
+
         static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
         /// <summary>Applies one input command; false on quit. Each command ends with a frame.</summary>
@@ -122,7 +133,9 @@ namespace Qiqi.Example
                 case "where": Console.WriteLine(a[1] + " at " + Find(a[1]).transform.position); break;
                 case "notify": GNotify.Env.Send(a[1]); break;   // an Env message no script of the first commit sends (feed_crayon_new_color)
                 case "send": Host.SendMessage(Find(a[1]), a[2], a.Length > 3 ? a[3] : ""); break;   // the device's UnitySendMessage
-                default: Console.WriteLine("? commands: click|down|up <obj>, drag <obj> dx [dy], type <obj> text, touch|press|move x y, release, escape, mic <wav>, wait <s>, scene <name>, pause [off], where <obj>, notify <key>, send <obj> <method> [arg], quit"); return true;
+                case "java": AndroidDevice.Invoke(a[1], a[2], a.Skip(3).ToArray<object>()); break;   // the device calls the app's listener
+                case "screen": PrintTexts(Host.AllObjects.Where(g => g.transform.parent == null).Select(g => g.transform)); break;
+                default: Console.WriteLine("? commands: click|down|up <obj>, drag <obj> dx [dy], type <obj> text, touch|press|move x y, release, escape, mic <wav>, wait <s>, scene <name>, pause [off], where <obj>, notify <key>, send <obj> <method> [arg], java <interface> <method> [arg...], screen, quit"); return true;
             }
             Host.Frame(FrameTime);
             return true;
