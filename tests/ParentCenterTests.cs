@@ -177,6 +177,28 @@ namespace Qiqi.Tests
             Assert.Contains("open url: http://qm.qq.com/", Screen);
         }
 
+        [Fact]
+        public void AboutUsPhotosGetTheWideScaleOnA16By9Screen()
+        {
+            Load("ParentCenter");   // 替身的屏幕 1280x720
+            Do("click PCAboutUs");
+            Assert.Equal(1.5f, GameObject.Find("About1").transform.localScale.x);
+        }
+
+        [Fact]
+        public void ATimedBoxShownAgainCountsFromTheNewTime()
+        {
+            Load("ParentCenter");
+            PC.MessageBox.Show("一", "", null, 3f);
+            Do("wait 2");
+            PC.MessageBox.Show("二", "", null, 3f);
+            Do("wait 2");   // 第一个的 3 秒已过, 第二个还剩 1 秒
+            Assert.True(PC.MessageBox.gameObject.activeSelf);
+            Assert.Equal("二", PC.MessageBox.Title.text);
+            Do("wait 1.5");
+            Assert.False(PC.MessageBox.gameObject.activeSelf);
+        }
+
         [Theory]
         [InlineData("1", true)]
         [InlineData("0", false)]

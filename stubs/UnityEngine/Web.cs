@@ -59,6 +59,7 @@ namespace UnityEngine
         public byte[] bytes => isDone && data != null ? data : new byte[0];
         public string text => Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
         public AssetBundle assetBundle => AssetBundle.LoadFromMemory(bytes);
+        public void Dispose() { data = null; }
     }
 
     public partial class AssetBundle : Object

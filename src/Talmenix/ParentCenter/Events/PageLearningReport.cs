@@ -33,6 +33,9 @@ namespace Talmenix.ParentCenter.Events
             RequestBehaviour.Download(path, delegate (string message, bool success)
             {
                 Debug.Log(message);
+                if (!success){
+                    return;
+                }
                 JSONNode json = JSONNode.Parse(message);
                 if (json == null){
                     Debug.LogError("JSONNode.Parse 错误");
@@ -58,7 +61,7 @@ namespace Talmenix.ParentCenter.Events
         protected override void  Show(ShowOption option)
         {
             base.Show (option);
-            if (ParentCenterNetworkUtility.NetWorkState == NetworkReachability.ReachableViaLocalAreaNetwork)
+            if (ParentCenterNetworkUtility.NetWorkState != NetworkReachability.NotReachable)
             {
                 if (BabySystem.BABY_IS_AND){
                     BabyAnd.OpenLocalLink(reportUrl, false);

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Talmenix.ParentCenter.Events
 {
     /// <summary>
-    /// 网络请求：在一个临时物体上用WWW下载，完成后回调并删除该物体
+    /// 网络请求：在一个临时物体上用WWW下载，完成后回调，释放请求并删除该物体
     /// </summary>
     public class RequestBehaviour : MonoBehaviour
     {
@@ -21,6 +21,7 @@ namespace Talmenix.ParentCenter.Events
             yield return www;
             bool success = string.IsNullOrEmpty(www.error);
             callback(success ? www.text : www.error, success);
+            www.Dispose();
             Destroy(gameObject);
         }
     }

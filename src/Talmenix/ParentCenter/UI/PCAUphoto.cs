@@ -13,7 +13,7 @@ public class PCAUphoto : MonoBehaviour
 
 		ScreenResolutionDefaut();
 
-		int screenresolution=Screen.width/Screen.height;
+		float screenresolution=(float)Screen.width/Screen.height;
 
 		Debug.LogError(screenresolution);
 

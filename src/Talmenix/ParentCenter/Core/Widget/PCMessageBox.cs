@@ -101,6 +101,11 @@ namespace Talmenix.ParentCenter.Core.Widget {
         //立即展示
         private void Show(MessageBoxType type, string title, string message, float time) {
             PCModuleSingleton<ParentCenter>.Instance.ShowMask();
+            // 停掉上一个弹窗的倒计时
+            if (isCountTime) {
+                StopAllCoroutines();
+                isCountTime = false;
+            }
             if (time > 0) {
                 StartCoroutine(CountDownTime(time));
             } else {

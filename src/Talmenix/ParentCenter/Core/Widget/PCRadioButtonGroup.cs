@@ -32,7 +32,9 @@ namespace Talmenix.ParentCenter.Core.Widget {
             }
             for (int i = 0; i < ButtonContain.childCount; ++i) {
                 ButtonList[i] = ButtonContain.GetChild(i).GetComponent<PCRadioButton>();
-                ButtonList[i].Number = i;
+                if (ButtonList[i] != null) {
+                    ButtonList[i].Number = i;
+                }
             }
             if (HaveDefault) {
                 if (DefaultId < ButtonList.Length) {
