@@ -22,7 +22,10 @@ public class BabySystem
         Debug.Log("BabySystem " + method + "(" + string.Join(", ", args) + ")");
         if (IsDevice)
         {
-            new AndroidJavaClass(PluginBaby).CallStatic(method, args);
+            using (AndroidJavaClass plugin = new AndroidJavaClass(PluginBaby))
+            {
+                plugin.CallStatic(method, args);
+            }
         }
     }
 
@@ -104,7 +107,14 @@ public class BabySystem
     #region 钥匙串
     public static string GetKeychainValue(string key)
     {
-        return IsDevice ? new AndroidJavaClass(PluginBaby).CallStatic<string>("getKeychainValue", key) : string.Empty;
+        if (!IsDevice)
+        {
+            return string.Empty;
+        }
+        using (AndroidJavaClass plugin = new AndroidJavaClass(PluginBaby))
+        {
+            return plugin.CallStatic<string>("getKeychainValue", key);
+        }
     }
     public static void SetKeychainValue(string key, string value)
     {

@@ -40,10 +40,15 @@ public class CharEchoActivity : MonoBehaviour {
 		yield return new WaitForSeconds(clip.length);
 		CharInteractManager.Ins.SetEchoStatus(false);
 		recorder.State = RecordState.Standby;
+		Destroy(clip);
 	}
 	
-	//录音中被禁用(打断)时不播放
+	//录音中被禁用(打断)时不播放; 物体被关闭时播放的协程随之停止, 要恢复录音和播放状态
 	void OnDisable() {
 		wasRecording = false;
+		if (!gameObject.activeInHierarchy && recorder.State == RecordState.Echoing) {
+			CharInteractManager.Ins.SetEchoStatus(false);
+			recorder.State = RecordState.Standby;
+		}
 	}
 }

@@ -93,7 +93,7 @@ public class CharInteractManager : MonoBehaviour {
 		if (opts.Length <= 0) {
 				return null;
 		}
-		return opts[Mathf.FloorToInt(UnityEngine.Random.value * opts.Length)];
+		return opts[UnityEngine.Random.Range(0, opts.Length)];
 	}
 	
 	//---------------------------------Network-----------------------------------//
@@ -273,7 +273,8 @@ public class CharInteractManager : MonoBehaviour {
 	}
 									
 	void CheckMouseInteraction() {
-		if (DisableInteraction) {
+		//禁用时也要在松手时收尾, 否则划动状态和部位计数带到下一次触摸
+		if (DisableInteraction && !Input.GetMouseButtonUp(0)) {
 			return;		
 		}
 		
@@ -361,7 +362,7 @@ public class CharInteractManager : MonoBehaviour {
 			CharInteractParam tickling = GetParameter(TICKLING_NAME);
 			MouseData mData = GetBetterMouseData();
 			
-			if (!swipeOver && mData != null && tickling.value == "0") {
+			if (!DisableInteraction && !swipeOver && mData != null && tickling.value == "0") {
 				TryTriggerInteraction(mData);
 			}
 			
@@ -433,7 +434,7 @@ public class CharInteractManager : MonoBehaviour {
 		if (qualified.Count > 0) {
 			CharInteractData finalData = qualified[0];
 			if (qualified.Count > 1) {
-				finalData = qualified[Mathf.FloorToInt(UnityEngine.Random.value * qualified.Count)];
+				finalData = qualified[UnityEngine.Random.Range(0, qualified.Count)];
 			}
 			anim.SetTrigger(finalData.triggerName);
 			if (doSendInteractionStatistics) {

@@ -13,7 +13,8 @@ public class CharSpecialState : MonoBehaviour {
 			if (state.stateName == name) {
 				
 				if (currentState != state) {			
-					
+					//先停下正在进行的特殊状态
+					Stop();
 					currentState = state;
 					stopTimeLeft = stopTime;
 			

@@ -61,7 +61,7 @@ public class CrayonManager2D : MonoBehaviour
         if (oldItem != null)
         {
             string[] keys = new string[] { "select_crayon0", "select_crayon1", "select_crayon2" };
-            SoundMaster.Ins.PlaySound(keys[Mathf.FloorToInt(UnityEngine.Random.value * keys.Length)]);
+            SoundMaster.Ins.PlaySound(keys[UnityEngine.Random.Range(0, keys.Length)]);
 
             float oldy = GetItemBaseY(oldItem);
             oldItem.GetComponent<RectTransform>().DOLocalMoveY(oldy, raiseDuration);
@@ -101,7 +101,7 @@ public class CrayonManager2D : MonoBehaviour
         }
         int randIndex = -1;
         while(true){
-            randIndex = Mathf.FloorToInt(UnityEngine.Random.value * crayons.Length);
+            randIndex = UnityEngine.Random.Range(0, crayons.Length);
             if (randIndex != selectedIndex) break;
         }
         if (randIndex >= 0)

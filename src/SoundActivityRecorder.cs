@@ -115,10 +115,11 @@ public class SoundActivityRecorder : MonoBehaviour {
             {
                 if (!IsRecording)
                 {
-                    int start = Mathf.Max(0, micPos - SampleRate / 3);
+                    // Pre-roll up to the last position; this frame's new samples are written below
+                    int start = Mathf.Max(0, lastMicPos - SampleRate / 3);
 
                     CurrentRecordedSampleIndex = 0;
-                    HandleSamples(clip, start, micPos, false, true);
+                    HandleSamples(clip, start, lastMicPos, false, true);
 
                     State = RecordState.Recording;
                     Debug.Log("sound recording started.");
@@ -131,7 +132,7 @@ public class SoundActivityRecorder : MonoBehaviour {
                 if (IsRecording)
                 {
                     // Go only within "newly" added samples
-                    HandleSamples(clip, lastMicPos + 1, micPos, true, true);
+                    HandleSamples(clip, lastMicPos, micPos, true, true);
 
                     if (CurrentRecordedSampleIndex >= (long)RecordedSamples.LongLength)
                     {
@@ -142,7 +143,7 @@ public class SoundActivityRecorder : MonoBehaviour {
                 }
                 else
                 {
-                    HandleSamples(clip, lastMicPos + 1, micPos, true, false);
+                    HandleSamples(clip, lastMicPos, micPos, true, false);
                 }
 
 

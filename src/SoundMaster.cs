@@ -106,7 +106,7 @@ public class SoundMaster : MonoBehaviour
         if (!clips.ContainsKey(key))
         {
             AudioClip clip = Resources.Load<AudioClip>(key);
-            clips[key] = clip != null ? clip : AudioClip.Silent(key, 1f);
+            clips[key] = clip != null ? clip : AudioClip.Create(key, 44100, 1, 44100, false);
         }
         return clips[key];
     }

@@ -83,6 +83,18 @@ namespace Qiqi.Tests
         }
 
         [Fact]
+        public void TheFrameThatStartsTheRecordingIsWrittenOnce()
+        {
+            Load("Main");
+            var sar = UnityEngine.Object.FindObjectOfType<SoundActivityRecorder>();
+            Do("mic " + Wav((1.5f, 0, 0), (1.5f, 300, 0.5f), (1f, 0, 0)));
+            Run(sar, 5f);
+            float[] r = sar.RecordedSamples;
+            int first = Array.FindIndex(r, x => Math.Abs(x) > 0.1f), last = Array.FindLastIndex(r, x => Math.Abs(x) > 0.1f);
+            Assert.InRange(last - first, Rate * 1.49f, Rate * 1.52f);   // the 1.5 s of speech, none of it twice
+        }
+
+        [Fact]
         public void LevelMustRiseTheDifferAboveTheQuietBaseline()
         {
             Load("Main");

@@ -96,6 +96,21 @@ namespace Qiqi.Tests
         }
 
         [Fact]
+        public void ReleaseWhileInteractionIsDisabledStillEndsTheSwipe()
+        {
+            Load("Main");
+            Do("press 640 300", "move 760 300", "move 640 300");   // tickle
+            CharInteractManager.Ins.DisableInteraction = true;
+            Do("release", "wait 0.1");
+            Assert.False(Anim.GetBool("is_swipe"));
+            Assert.False(GameObject.Find("swipe_particle").GetComponent<ParticleSystem>().isPlaying);
+            CharInteractManager.Ins.DisableInteraction = false;
+            var tap = Run("touch 640 300", "wait 0.1");
+            Assert.Contains("anim: Qiqi -> touch belly", tap);   // a tap again, not the old swipe
+            Assert.DoesNotContain("tickle", tap);
+        }
+
+        [Fact]
         public void ASmallMoveIsStillATap()
         {
             Load("Main");
@@ -166,6 +181,20 @@ namespace Qiqi.Tests
             special.Stop();
             Do("wait 1.1");
             Assert.Equal(1f, skin.GetFloat("_Alpha"), 3);
+        }
+
+        [Fact]
+        public void BeginningAnotherSpecialStateStopsTheCurrentOne()
+        {
+            Load("Main");
+            var qiqi = GameObject.Find("Qiqi").transform;
+            var special = qiqi.GetComponent<CharSpecialState>();
+            special.Begin("big");
+            Do("wait 1");
+            special.Begin("ghost");
+            Do("wait 1");
+            Assert.Equal(1f, qiqi.localScale.x, 3);   // big is undone
+            Assert.Equal(0.5f, qiqi.Find("special/ghost").GetComponent<SpecialStateTransparentAlpha>().materials[0].GetFloat("_Alpha"), 3);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public delegate void AndroidJavaRunnable();
 
-    public partial class AndroidJavaObject
+    public partial class AndroidJavaObject : IDisposable
     {
         // the Java class, or for an object the Java side handed out, where it came from ("Cls.member")
         public string javaName { get; internal set; }
@@ -31,6 +31,9 @@ namespace UnityEngine
         public FieldType GetStatic<FieldType>(string fieldName) => AndroidDevice.Answer<FieldType>(javaName, fieldName, new object[0], true, AndroidDevice.Kind.Get);
 
         public override string ToString() => javaName;
+
+        // the stand-in holds no Java reference to let go of
+        public void Dispose() { }
     }
 
     public partial class AndroidJavaClass : AndroidJavaObject
