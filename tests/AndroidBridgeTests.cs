@@ -95,6 +95,13 @@ namespace Qiqi.Tests
             Assert.Equal("192.168.1.200", SystemPlugin.getIpAddress());
         }
 
+        [Fact]
+        public void ApksAreDownloadedToTheExternalStorage()
+        {
+            AndroidDevice.Answer("android.os.Environment.getExternalStorageDirectory", "toString", "/storage/emulated/0");
+            Assert.StartsWith("/storage/emulated/0/Download/", ApkDownloader.GetDownloadPath("http://apps.example/qiqi.apk"));
+        }
+
         [Theory]
         [InlineData("A002", (int)AppUpdatePlugin.Platform.Qihoo)]
         [InlineData("A001", (int)AppUpdatePlugin.Platform.Baidu)]

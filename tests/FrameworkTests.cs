@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Threading;
 using Qiqi.Example;
 using Talmenix.BabyModule;
@@ -115,7 +116,26 @@ namespace Qiqi.Tests
             KeyChainPrefs.SetKeyChain("uid", "8");
             KeyChainPrefs.DeleteKeyChain("never-read");
             Assert.Equal(1, calls("setKeychainValue"));
-            Assert.Equal(0, calls("deleteKeychain"));   // only keys the cache holds
+            Assert.Equal(1, calls("deleteKeychain"));   // a key not read this session is deleted too
+        }
+
+        [Fact]
+        public void DeletingAKeychainKeyNotReadSinceTheStartDeletesItOnTheDevice()
+        {
+            Program.RunAsAndroid();
+            KeyChainPrefs.DeleteKeyChain("uid");
+            Assert.Single(AndroidDevice.Calls, c => c.Member == "deleteKeychain");
+        }
+
+        [Fact]
+        public void TheSdCardCopyOnlyRestoresTheTypesTheStoreWrites()
+        {
+            Program.RunAsAndroid();
+            string sd = Path.Combine(Host.DataPath, "sdcard");
+            AndroidDevice.Answer("android.os.Environment.getExternalStorageDirectory", "toString", sd);
+            var d = new Dictionary<string, object> { ["stars"] = 3, ["version"] = new Version(1, 2) };
+            FileUtility.WriteAllBytes(sd + "/Talmenix/" + Keychain, BinaryUtility.SerializeBinary(d));
+            Assert.Throws<SerializationException>(() => KeychainPrefs.Load(reload: true));
         }
 
         [Fact]
@@ -132,6 +152,14 @@ namespace Qiqi.Tests
             Assert.Equal(4, CachedPlayerPrefs.GetInt("level"));
             CachedPlayerPrefs.Delete("level");
             Assert.False(CachedPlayerPrefs.HasCache("level"));
+            Assert.Equal(9, CachedPlayerPrefs.GetInt("level", 9));
+        }
+
+        [Fact]
+        public void CachedPlayerPrefsForgetTheirCacheWhenAllAreDeleted()
+        {
+            CachedPlayerPrefs.SetInt("level", 3);
+            CachedPlayerPrefs.DeleteAll();
             Assert.Equal(9, CachedPlayerPrefs.GetInt("level", 9));
         }
 
@@ -246,6 +274,23 @@ namespace Qiqi.Tests
             AssetBundleHelper.LoadFromFileAsync(file, b => got = b);
             Do("wait 0.1");
             Assert.True(got.Contains("assets/ball.txt"));
+        }
+
+        [Fact]
+        public void ABundleIsLoadedFromStreamingAssetsByItsName()
+        {
+            string root = Host.Root;
+            Host.Root = Host.DataPath;   // 测试自己的 StreamingAssets
+            try
+            {
+                Directory.CreateDirectory(Application.streamingAssetsPath);
+                using (var zip = ZipFile.Open(Application.streamingAssetsPath + "/toys.bundle", ZipArchiveMode.Create)) zip.CreateEntry("assets/ball.txt");
+                AssetBundle got = null;
+                AssetBundleHelper.LoadFromStreamingAssets("toys.bundle", b => got = b);
+                Do("wait 0.1");
+                Assert.True(got.Contains("assets/ball.txt"));
+            }
+            finally { Host.Root = root; }
         }
     }
 }

@@ -197,5 +197,23 @@ namespace Qiqi.Tests
             Host.Frame();
             Assert.Empty(got);
         }
+
+        [Fact]
+        public void WithoutAStartupFileTheCallerStillHearsNull()
+        {
+            Load("Startup");
+            var ctl = Object.FindObjectOfType<StartupCtl>();
+            Program.RunAsAndroid();
+            StartupData[] got = new StartupData[1];
+            string root = Host.Root;
+            Host.Root = Host.DataPath;   // 这里没有 StreamingAssets/startup/startup.json
+            try
+            {
+                ctl.GetStartupData(d => got = d);
+                Host.Frame();
+            }
+            finally { Host.Root = root; }
+            Assert.Null(got);
+        }
     }
 }

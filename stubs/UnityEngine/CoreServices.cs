@@ -214,7 +214,7 @@ namespace UnityEngine
 
     public static partial class JsonUtility
     {
-        public static T FromJson<T>(string json) { return (T)Serialized.Read(JsonNode.Parse(json), typeof(T), null); }
+        public static T FromJson<T>(string json) { return string.IsNullOrEmpty(json) ? default(T) : (T)Serialized.Read(JsonNode.Parse(json), typeof(T), null); }   // empty text: null, as Unity
     }
 
     /// <summary>Reads the stand-in's serialized forms: JsonUtility by fields, .asset files and .prefab trees.</summary>

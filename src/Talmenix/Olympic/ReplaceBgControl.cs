@@ -71,7 +71,7 @@ namespace Talmenix.Olympic
 		}
 		public void IDeleteMusicByKey(string key)
 		{
-			SoundMaster.Ins.StopSound(currentMusicKey, true);
+			SoundMaster.Ins.StopSound(key, true);
 		}
 		public void ShowOrNot(bool isShow,bool isAll=false)
 		{
