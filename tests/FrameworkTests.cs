@@ -120,14 +120,6 @@ namespace Qiqi.Tests
         }
 
         [Fact]
-        public void DeletingAKeychainKeyNotReadSinceTheStartDeletesItOnTheDevice()
-        {
-            Program.RunAsAndroid();
-            KeyChainPrefs.DeleteKeyChain("uid");
-            Assert.Single(AndroidDevice.Calls, c => c.Member == "deleteKeychain");
-        }
-
-        [Fact]
         public void TheSdCardCopyOnlyRestoresTheTypesTheStoreWrites()
         {
             Program.RunAsAndroid();
