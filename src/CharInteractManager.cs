@@ -158,7 +158,7 @@ public class CharInteractManager : MonoBehaviour {
 	}
 	void Start() {
 		idleStateFullHash = Animator.StringToHash(idleStateFullName);
-		idleInteractTimeLeft = UnityEngine.Random.Range((float)idleInteractTimeRange.x, (float)idleInteractTimeRange.y);
+		idleInteractTimeLeft = UnityEngine.Random.Range(idleInteractTimeRange.x, idleInteractTimeRange.y);
 		
 		anim = GetComponent<Animator>();
 		sar = GetComponent<SoundActivityRecorder>();
@@ -225,7 +225,7 @@ public class CharInteractManager : MonoBehaviour {
 		
 		var currentState = animState.fullPathHash;
 		if (currentState != lastStateFullHash) {
-			idleInteractTimeLeft = UnityEngine.Random.Range((float)idleInteractTimeRange.x, (float)idleInteractTimeRange.y);
+			idleInteractTimeLeft = UnityEngine.Random.Range(idleInteractTimeRange.x, idleInteractTimeRange.y);
 			lastStateFullHash = currentState;	
 		}
 		

@@ -134,7 +134,7 @@ public class SoundActivityRecorder : MonoBehaviour {
                     // Go only within "newly" added samples
                     HandleSamples(clip, lastMicPos, micPos, true, true);
 
-                    if (CurrentRecordedSampleIndex >= (long)RecordedSamples.LongLength)
+                    if (CurrentRecordedSampleIndex >= RecordedSamples.LongLength)
                     {
                         StopRecording();
                         st.Clear();
@@ -250,12 +250,12 @@ public class SoundActivityRecorder : MonoBehaviour {
         {
             received = (int)st.ReceiveSamples(samples, (uint)(samples.Length / clip.channels));
 
-            if (CurrentRecordedSampleIndex + received < (long)RecordedSamples.LongLength)
+            if (CurrentRecordedSampleIndex + received < RecordedSamples.LongLength)
             {
                
-                for (int i = 0; i < (long)samples.LongLength; ++i)
+                for (int i = 0; i < samples.LongLength; ++i)
                 {
-                    if (CurrentRecordedSampleIndex + i >= (long)RecordedSamples.LongLength - 1)
+                    if (CurrentRecordedSampleIndex + i >= RecordedSamples.LongLength - 1)
                     {
                         break;
                     }
