@@ -33,8 +33,7 @@ public class RaycastManager : MonoBehaviour
         {
             if (hit.transform != null)
             {
-                IRaycastReact react = hit.transform.GetComponent<IRaycastReact>();
-                return react;
+                return hit.transform.GetComponent<IRaycastReact>();
             }
         }
         return null;
