@@ -131,7 +131,7 @@ namespace Qiqi.Example
                 case "scene": SceneManager.LoadScene(a[1]); break;
                 case "pause": Host.Pause(a.Length < 2 || a[1] != "off"); break;
                 case "where": Console.WriteLine(a[1] + " at " + Find(a[1]).transform.position); break;
-                case "notify": GNotify.Env.Send(a[1]); break;   // an Env message no script of the first commit sends (feed_crayon_new_color)
+                case "notify": GNotify.Env.Send(a[1]); break;   // an Env message no script of the app sends (feed_crayon_new_color)
                 case "send": Host.SendMessage(Find(a[1]), a[2], a.Length > 3 ? a[3] : ""); break;   // the device's UnitySendMessage
                 case "java": AndroidDevice.Invoke(a[1], a[2], a.Skip(3).ToArray<object>()); break;   // the device calls the app's listener
                 case "screen": PrintTexts(Host.AllObjects.Where(g => g.transform.parent == null).Select(g => g.transform)); break;
